@@ -64,7 +64,7 @@ namespace OA.WebApi.Controllers.v1
         /// </summary>
         [AllowAnonymous]
         [HttpPost("LoginCookie")]
-        public async Task<IActionResult> LoginCookie(string cookie = "LOGIN_COOKIE_PLACEHOLDER")
+        public async Task<IActionResult> LoginCookie(string cookie = null)
         {
             if (string.IsNullOrWhiteSpace(cookie))
             {

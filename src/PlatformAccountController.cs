@@ -45,7 +45,7 @@ namespace OA.WebApi.Controllers.v1
         /// 平台账户-详情
         /// </summary>
         [HttpGet("{id}")]
-        public override async Task<IActionResult> Get([FromQuery]long id, string fields = null)
+        public override async Task<IActionResult> Get(long id, string fields = null)
         {
             var _result = await BaseService.GetModelAsync(m => m.AccountId == id).ConfigureAwait(false);
             if (_result == null)

@@ -101,7 +101,7 @@ namespace OA.WebApi.Controllers.v1
         /// 查询单条数据
         /// </summary>
         [HttpGet("{id}")]
-        public virtual Task<IActionResult> Get([FromQuery] long id, string fields = null)
+        public virtual Task<IActionResult> Get(long id, string fields = null)
         {
             return Task.FromResult<IActionResult>(StatusCode(StatusCodes.Status501NotImplemented));
         }

@@ -14,6 +14,7 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM
 
         public SEMAccountController(MelririaSEMServiceBase<AccountInfo> melririaSEMServiceBase)
         {
+            BaseService = melririaSEMServiceBase;
             this.melririaSEMServiceBase = melririaSEMServiceBase;
         }
 

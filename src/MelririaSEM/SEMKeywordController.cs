@@ -14,6 +14,7 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM
 
         public SEMKeywordController(MelririaSEMServiceBase<KeywordInfo> melririaSEMServiceBase)
         {
+            BaseService = melririaSEMServiceBase;
             this.melririaSEMServiceBase = melririaSEMServiceBase;
         }
 

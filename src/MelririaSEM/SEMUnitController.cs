@@ -14,6 +14,7 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM
 
         public SEMUnitController(MelririaSEMServiceBase<UnitInfo> melririaSEMServiceBase)
         {
+            BaseService = melririaSEMServiceBase;
             this.melririaSEMServiceBase = melririaSEMServiceBase;
         }
 

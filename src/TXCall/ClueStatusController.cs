@@ -28,7 +28,7 @@ namespace OA.WebApi.Controllers.v1.TXCall
         /// </summary>
         /// <param name="id">父级id</param> 
         /// <returns></returns>
-        public override async Task<IActionResult> Get([FromQuery] long id, string fields = null)
+        public override async Task<IActionResult> Get(long id, string fields = null)
         {
             // Only statuses whose ParentId equals the given id are returned, which makes this a
             // one-level child lookup. An id with no children yields an empty list.

@@ -24,11 +24,8 @@ namespace OA.WebApi.Controllers
         /// <summary>Gets a list of entities. </summary>
         [HttpGet]
         Task<IActionResult> Get([FromQuery] TParameters parameters);
-        /// <summary>
-        /// Binds id from the query even though the route template also has an id segment.
-        /// </summary>
         [HttpGet("{id}")]
-        Task<IActionResult> Get([FromQuery] long id, string fields = null);
+        Task<IActionResult> Get(long id, string fields = null);
         [HttpPost]
         Task<IActionResult> Post(T model);
         [HttpPut]

@@ -1,0 +1,3 @@
+namespace OA.Core.Services.TXClue
+{
+}
