@@ -38,6 +38,7 @@ namespace OA.WebApi.Controllers.v1.SummaryData
             MelririaSEMServiceBase<KeywordInfo> melririaSEMServiceBase)
         {
             this.keywordService = keywordService;
+            BaseService = keywordService;
             this.melririaSEMServiceBase = melririaSEMServiceBase;
         }
 
