@@ -163,6 +163,11 @@ namespace Melriria.DotNetCore.Tools
                     {
                         excelCell.SetCellValue(Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture));
                     }
+                    else if (value is DateTime date)
+                    {
+                        // Dates as yyyy-MM-dd (with the time when there is one), not the invariant MM/dd/yyyy.
+                        excelCell.SetCellValue(date.ToString(date.TimeOfDay == TimeSpan.Zero ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
+                    }
                     else
                     {
                         excelCell.SetCellValue(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));

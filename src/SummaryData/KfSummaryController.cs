@@ -26,6 +26,7 @@ namespace OA.WebApi.Controllers.v1.SummaryData
         public KfSummaryController(KfService kfService, IExportFactory exportFactory)
         {
             this.kfService = kfService;
+            BaseService = kfService;
             // ExportFactory is set here because the base class export helper used by DownDateCount
             // depends on it.
             this.ExportFactory = exportFactory;
@@ -71,7 +72,7 @@ namespace OA.WebApi.Controllers.v1.SummaryData
             var _result = await this.kfService.GetDateCountAsync(KfWhereInfo).ConfigureAwait(false);
             // The export uses the same query and the same column list as GetDateCount and
             // DateColunms, so the download always matches the on-screen daily table.
-            await Exprotxcel(_result, new KfDateListInfo().GetColumns(), sheetName: "每天客服统计").ConfigureAwait(false);
+            await Exprotxcel(_result, new KfDateListInfo().GetColumns(), fileName: "每天客服统计").ConfigureAwait(false);
         }
 
         /// <summary>

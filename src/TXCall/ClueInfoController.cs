@@ -14,8 +14,7 @@ namespace OA.WebApi.Controllers.v1.TXCall
     public class ClueInfoController : V1BaseController<ClueInfoInfo, ClueCurrencyWhereInfo>
     {
         /// <summary>
-        /// All lead report queries in this controller go through this service. BaseService is never
-        /// set here, so the report below is served only by GetDayCount.
+        /// All lead report queries in this controller go through this service.
         /// </summary>
         readonly ClueInfoService clueInfoService;
         /// <summary>
@@ -25,6 +24,7 @@ namespace OA.WebApi.Controllers.v1.TXCall
         public ClueInfoController(ClueInfoService clueInfoService)
         {
             this.clueInfoService = clueInfoService;
+            BaseService = clueInfoService;
         }
 
         /// <summary>

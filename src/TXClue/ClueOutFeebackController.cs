@@ -26,6 +26,7 @@ namespace OA.WebApi.Controllers.v1.TXClue
         public ClueOutFeebackController(Core.Services.TXClue.ClueOutFeebackService clueInfoService)
         {
             this.clueInfoService = clueInfoService;
+            BaseService = clueInfoService;
         }
 
         /// <summary>Gets the hour count.</summary>

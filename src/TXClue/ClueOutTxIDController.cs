@@ -25,6 +25,7 @@ namespace OA.WebApi.Controllers.v1.TXClue
         public ClueOutTxIDController(Core.Services.TXClue.ClueOutTxIDService clueInfoService)
         {
             this.clueInfoService = clueInfoService;
+            BaseService = clueInfoService;
         }
 
         /// <summary>Gets the day count.</summary>

@@ -20,6 +20,7 @@ namespace OA.WebApi.Controllers.v1.TXClue
         public EasyliaoTalkController(EasyliaoTalkService easyliaoTalkService)
         {
             this.easyliaoTalkService = easyliaoTalkService;
+            BaseService = easyliaoTalkService;
         }
         /// <summary>
         /// 获取当前查询条件下的结果
