@@ -62,11 +62,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         public async Task<IActionResult> EditApiBudget([FromQuery] PlanParameters parameters)
         {
             // 给编辑人员 编辑IP等赋值
-            bool result = await planService.EditApiBudget(parameters).ConfigureAwait(false);
-
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.EditApiBudget(parameters).ConfigureAwait(false);
             // A true result maps to the success text and false to the failure text. Both come back
             // through the same Result call, so the client must read the flag rather than rely on
             // the status alone.
@@ -82,11 +81,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         public async Task<IActionResult> EditPlanFeedType([FromQuery] PlanParameters parameters)
         {
             // 给编辑人员 编辑IP等赋值
-            bool result = await planService.EditPlanFeedType(parameters).ConfigureAwait(false);
-
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.EditPlanFeedType(parameters).ConfigureAwait(false);
             return Result(result, result ? "修改成功" : "失败了");
         } 
 
@@ -100,10 +98,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         {
             // The plan is only marked as deleted by the service, so the reply uses delete wording
             // rather than the edit wording the other actions use.
-            bool result = await planService.IsDelete(parameters).ConfigureAwait(false);
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.IsDelete(parameters).ConfigureAwait(false);
 
             return Result(result, result ? "删除成功" : "删除失败");
         }
@@ -117,11 +115,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         public async Task<IActionResult> EditPlanInfo([FromQuery] PlanParameters parameters)
         {
             // 给编辑人员 编辑IP等赋值
-            bool result = await planService.EditPlanInfo(parameters).ConfigureAwait(false);
-
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.EditPlanInfo(parameters).ConfigureAwait(false);
             return Result(result, result ? "修改成功" : "失败了");
         }
 
@@ -134,11 +131,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         public async Task<IActionResult> SetEmployee([FromQuery] PlanParameters parameters)
         {
             // 给编辑人员 编辑IP等赋值
-            bool result = await planService.SetEmployee(parameters).ConfigureAwait(false);
-
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.SetEmployee(parameters).ConfigureAwait(false);
             return Result(result, result ? "修改成功" : "失败了");
         }
 
@@ -151,11 +147,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         public async Task<IActionResult> EditRemark([FromQuery] PlanParameters parameters)
         {
             // 给编辑人员 编辑IP等赋值
-            bool result = await planService.EditRemark(parameters).ConfigureAwait(false);
-
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.EditRemark(parameters).ConfigureAwait(false);
             return Result(result, result ? "修改成功" : "失败了");
         }
 
@@ -168,11 +163,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         public async Task<IActionResult> EditApiCampaignId([FromQuery] PlanParameters parameters)
         {
             // 给编辑人员 编辑IP等赋值
-            bool result = await planService.EditApiCampaignId(parameters).ConfigureAwait(false);
-
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.EditApiCampaignId(parameters).ConfigureAwait(false);
 
             // The campaign id edit replies with the same success and failure texts as the other
             // plan edits.
@@ -189,11 +183,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         public async Task<IActionResult> EditClassAndGroup([FromQuery] PlanParameters parameters)
         {
             // 给编辑人员 编辑IP等赋值
-            bool result = await planService.EditClassAndGroup(parameters).ConfigureAwait(false);
-
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.EditClassAndGroup(parameters).ConfigureAwait(false);
 
             // Class and group are changed in one service call, so both succeed or the single false
             // result reports failure.
@@ -211,11 +204,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         public async Task<IActionResult> EditDemandType([FromQuery] PlanParameters parameters)
         {
             // 给编辑人员 编辑IP等赋值
-            bool result = await planService.EditDemandType(parameters).ConfigureAwait(false);
-
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.EditDemandType(parameters).ConfigureAwait(false);
 
             return Result(result, result ? "修改成功" : "失败了");
         }
@@ -229,11 +221,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         public async Task<IActionResult> EditPlanJzType([FromQuery] PlanParameters parameters)
         {
             // 给编辑人员 编辑IP等赋值
-            bool result = await planService.EditPlanJzType(parameters).ConfigureAwait(false);
-
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.EditPlanJzType(parameters).ConfigureAwait(false);
 
             return Result(result, result ? "修改成功" : "失败了");
         }
@@ -247,11 +238,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         public async Task<IActionResult> EditPlanJzGrape([FromQuery] PlanParameters parameters)
         {
             // 给编辑人员 编辑IP等赋值
-            bool result = await planService.EditPlanJzGrape(parameters).ConfigureAwait(false);
-
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.EditPlanJzGrape(parameters).ConfigureAwait(false);
 
             return Result(result, result ? "修改成功" : "失败了");
         }
@@ -265,11 +255,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         public async Task<IActionResult> EditJzArea([FromQuery] PlanParameters parameters)
         {
             // 给编辑人员 编辑IP等赋值
-            bool result = await planService.EditJzArea(parameters).ConfigureAwait(false);
-
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.EditJzArea(parameters).ConfigureAwait(false);
 
             return Result(result, result ? "修改成功" : "失败了");
         }
@@ -283,11 +272,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         public async Task<IActionResult> EditPlanShowUse([FromQuery] PlanParameters parameters)
         {
             // 给编辑人员 编辑IP等赋值
-            bool result = await planService.EditPlanShowUse(parameters).ConfigureAwait(false);
-
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.EditPlanShowUse(parameters).ConfigureAwait(false);
 
             return Result(result, result ? "修改成功" : "失败了");
         }
@@ -301,11 +289,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         public async Task<IActionResult> EditNexId([FromQuery] PlanParameters parameters)
         {
             // 给编辑人员 编辑IP等赋值
-            bool result = await planService.EditNexId(parameters).ConfigureAwait(false);
-
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.EditNexId(parameters).ConfigureAwait(false);
 
             return Result(result, result ? "修改成功" : "失败了");
         } 
@@ -319,11 +306,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         public async Task<IActionResult> EditPlanShowTerminal([FromQuery] PlanParameters parameters)
         {
             // 给编辑人员 编辑IP等赋值
-            bool result = await planService.EditPlanShowTerminal(parameters).ConfigureAwait(false);
-
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.EditPlanShowTerminal(parameters).ConfigureAwait(false);
 
             return Result(result, result ? "修改成功" : "失败了");
         }
@@ -337,11 +323,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         public async Task<IActionResult> EditBrandId([FromQuery] PlanParameters parameters)
         {
             // 给编辑人员 编辑IP等赋值
-            bool result = await planService.EditBrandId(parameters).ConfigureAwait(false);
-
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.EditBrandId(parameters).ConfigureAwait(false);
 
             return Result(result, result ? "修改成功" : "失败了");
         }
@@ -355,11 +340,10 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         public async Task<IActionResult> EditPlanXgType([FromQuery] PlanParameters parameters)
         {
             // 给编辑人员 编辑IP等赋值
-            bool result = await planService.EditPlanXgType(parameters).ConfigureAwait(false);
-
             parameters.EditEId = JwtTokenModel.Id;
             parameters.EditEName = JwtTokenModel.Name;
             parameters.EditIp = Ip;
+            bool result = await planService.EditPlanXgType(parameters).ConfigureAwait(false);
 
             return Result(result, result ? "修改成功" : "失败了");
         }
