@@ -35,7 +35,7 @@ namespace OA.Core.Services
         /// <summary>
         /// 分页，返回当前页和总数
         /// </summary>
-        public static async Task<(List<TRow>, int)> ToPageAsync<TRow>(this IQueryable<TRow> query, DateRangeParameters where)
+        public static async Task<(List<TRow>, int)> ToPageAsync<TRow>(this IQueryable<TRow> query, BaseQueryParameters where)
         {
             var total = await query.CountAsync().ConfigureAwait(false);
             var list = await query.Skip((where.PageNo - 1) * where.PageSize).Take(where.PageSize).ToListAsync().ConfigureAwait(false);

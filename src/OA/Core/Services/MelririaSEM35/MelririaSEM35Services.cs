@@ -125,10 +125,7 @@ namespace OA.Core.Services.MelririaSEM35
                 .AndIF(endDate.HasValue, a => a.ADate < endDate.Value)
                 .ToExpression();
             using var db = CreateDb();
-            var query = group(db.GetTable<AccountRebateInfo>().Where(where));
-            var total = await query.CountAsync().ConfigureAwait(false);
-            var list = await query.Skip((parameters.PageNo - 1) * parameters.PageSize).Take(parameters.PageSize).ToListAsync().ConfigureAwait(false);
-            return (list, total);
+            return await group(db.GetTable<AccountRebateInfo>().Where(where)).ToPageAsync(parameters).ConfigureAwait(false);
         }
     }
 

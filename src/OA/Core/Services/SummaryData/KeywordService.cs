@@ -51,9 +51,8 @@ namespace OA.Core.Services.SummaryData
             using var db = CreateDb();
             var groups = db.GetTable<SearchDayInfo>().Where(DateRangeWhere.Create<SearchDayInfo>(where).ToExpression()).GroupBy(key)
                 .Select(g => new { g.Key, Day = g.Max(a => a.Date), Impression = g.Sum(a => a.Impression), Click = g.Sum(a => a.Click), Cost = g.Sum(a => a.Cost) });
-            var total = await groups.CountAsync().ConfigureAwait(false);
             var ordered = byDay ? groups.OrderByDescending(g => g.Day).ThenByDescending(g => g.Cost) : groups.OrderByDescending(g => g.Cost);
-            var page = await ordered.Skip((where.PageNo - 1) * where.PageSize).Take(where.PageSize).ToListAsync().ConfigureAwait(false);
+            var (page, total) = await ordered.ToPageAsync(where).ConfigureAwait(false);
             return (page.Select(g =>
             {
                 var result = row(g.Key);
