@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
@@ -72,7 +73,7 @@ namespace OA.WebApi.Controllers.v1
             }
 
             var _ticket = new OA4TxUserTicket(cookie);
-            int _id = Convert.ToInt32(_ticket.Username.Split("|", StringSplitOptions.None)?[1] ?? "0", System.Globalization.CultureInfo.CurrentCulture);
+            int _id = Convert.ToInt32(_ticket.Username.Split("|", StringSplitOptions.None).ElementAtOrDefault(1) ?? "0", System.Globalization.CultureInfo.CurrentCulture);
             var _user = await userService.GetModelAsync(m => m.ID == _id).ConfigureAwait(false);
             if (_user == null)
             {

@@ -263,7 +263,7 @@ namespace OA.WebApi.Controllers.v1
                     FontBoldWeight = 200,
                     IsWrap = false
                 })
-              .Body(list, cellDatas.Where(a => a.RowSpan == maxRowSpan).Select(m => m.DataIndex).ToArray())
+              .Body(list, cellDatas.Where(a => a.RowSpan == maxRowSpan && (colunmFields == null || colunmFields.Contains(a.DataIndex))).Select(m => m.DataIndex).ToArray())
               .BodyStyle(new CellStyle()
                 {
                     BorderColor = Color.Black,

@@ -49,15 +49,14 @@ namespace OA.WebApi.Controllers.v1.MelririaOffice
             {
                 var _ids = employeeParameters.EIds.Split('|', StringSplitOptions.RemoveEmptyEntries).Select(a => Convert.ToInt32(a)).ToArray();
                 // Results from the department and ID filters are appended, not intersected. An
-                // employee who matches both appears twice and is counted twice.
-                viewV4OAZDLEmployeeInfos.AddRange(_list.Where(a => _ids.Contains(a.ID)));
+                // employee who matches both appears once.
+                viewV4OAZDLEmployeeInfos.AddRange(_list.Where(a => _ids.Contains(a.ID)).Except(viewV4OAZDLEmployeeInfos));
             }
             if (!string.IsNullOrWhiteSpace(employeeParameters.Name))
             {
-                // The name filter only narrows the rows already collected. With no department or
-                // ID given the result is always empty, whatever the name. The match is
-                // case-sensitive.
-                viewV4OAZDLEmployeeInfos = viewV4OAZDLEmployeeInfos.Where(a => a.Name.IndexOf(employeeParameters.Name, StringComparison.Ordinal) > -1).ToList();
+                // The name filter narrows the rows already collected, or the whole list when no
+                // department or ID is given. The match is case-sensitive.
+                viewV4OAZDLEmployeeInfos = (string.IsNullOrWhiteSpace(employeeParameters.DepartMent) && string.IsNullOrWhiteSpace(employeeParameters.EIds) ? _list : viewV4OAZDLEmployeeInfos).Where(a => a.Name.IndexOf(employeeParameters.Name, StringComparison.Ordinal) > -1).ToList();
             }
             // The count is taken after all filtering but before paging. No slicing by PageNo or
             // PageSize happens here.

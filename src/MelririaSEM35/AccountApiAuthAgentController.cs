@@ -29,8 +29,8 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
             return ResultList(_result.Item1, new PaginationBase(parameters.PageNo, parameters.PageSize, _result.Item2));
         }
 
-        [HttpGet("AddMccZh")]
-        public async Task<IActionResult> AddMccZh([FromQuery] AccountApiAuthAgentParameters parameters)
+        [HttpPost("AddMccZh")]
+        public async Task<IActionResult> AddMccZh([FromBody] AccountApiAuthAgentParameters parameters)
         {
             var _info = new AccountApiAuthAgentInfo
             {
@@ -49,8 +49,8 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
             return Result(_result);
         }
 
-        [HttpGet("EditMccZh")]
-        public async Task<IActionResult> EditMccZh([FromQuery] AccountApiAuthAgentParameters parameters)
+        [HttpPost("EditMccZh")]
+        public async Task<IActionResult> EditMccZh([FromBody] AccountApiAuthAgentParameters parameters)
         {
             var _result = await BaseService.UpdateAsync(new AccountApiAuthAgentInfo
             {

@@ -20,6 +20,8 @@ namespace OA.WebApi.Tests
         public async Task Login_GivesTokenOnlyForTheRightPassword()
         {
             var client = await factory.LoginAsync(1, 1);
+            var claims = new System.IdentityModel.Tokens.Jwt.JwtSecurityTokenHandler().ReadJwtToken(client.DefaultRequestHeaders.Authorization.Parameter).Claims;
+            Assert.DoesNotContain("Password", claims.Single(c => c.Type == "Role").Value);
             Assert.Equal(HttpStatusCode.OK, (await client.PostAsync("api/v1/Auth/Logout", null)).StatusCode);
             var wrong = await factory.CreateClient().PostAsync("api/v1/Auth/Login", ApiFactory.Json(new { username = "user1-1", password = "bad" }));
             Assert.Equal(HttpStatusCode.Unauthorized, wrong.StatusCode);
@@ -74,16 +76,16 @@ namespace OA.WebApi.Tests
         }
 
         [Fact]
-        public async Task OldEmployee_AppendsDepartmentAndIdMatchesAndFiltersByName()
+        public async Task OldEmployee_JoinsDepartmentAndIdMatchesOnceAndFiltersByName()
         {
             var client = await factory.LoginAsync();
             factory.Insert("MelririaOffice", "ViewV4OAZDLEmployeeInfo", new { ID = 900, Name = "Wang Wu", DepartmentID = 9 });
             factory.Insert("MelririaOffice", "ViewV4OAZDLEmployeeInfo", new { ID = 901, Name = "Zhao Liu", DepartmentID = 8 });
             await client.GetJsonAsync("api/v1/ToolsCache/RemoveAll");
             var result = await client.GetJsonAsync("api/v1/OldEmployee/GetEmployeeList?DepartMent=9&EIds=900|901");
-            Assert.Equal(new[] { "Wang Wu", "Wang Wu", "Zhao Liu" }, result.Values("title"));
-            Assert.Equal(3, (int)result["pagination"]["total"]);
-            Assert.Empty((await client.GetJsonAsync("api/v1/OldEmployee/GetEmployeeList?Name=Wang"))["data"]);
+            Assert.Equal(new[] { "Wang Wu", "Zhao Liu" }, result.Values("title"));
+            Assert.Equal(2, (int)result["pagination"]["total"]);
+            Assert.Equal(new[] { "Wang Wu" }, (await client.GetJsonAsync("api/v1/OldEmployee/GetEmployeeList?Name=Wang")).Values("title"));
         }
 
         [Fact]

@@ -43,10 +43,11 @@ namespace OA.WebApi.Tests
         public async Task AccountApiAuthAgent_AddsListsAndEdits()
         {
             client = await factory.LoginAsync();
-            await Get("AccountApiAuthAgent/AddMccZh?Username=agentA&AppId=a1&BceUser=b1");
-            await Get("AccountApiAuthAgent/AddMccZh?Username=agentB&AppId=a2");
+            await client.PostAsync("api/v1/AccountApiAuthAgent/AddMccZh", ApiFactory.Json(new { username = "agentA", appId = "a1", bceUser = "b1" }));
+            await client.PostAsync("api/v1/AccountApiAuthAgent/AddMccZh", ApiFactory.Json(new { username = "agentB", appId = "a2" }));
             Assert.Equal(new[] { "agentB", "agentA" }, (await Get("AccountApiAuthAgent/GetAccountApiAuthAgent")).Values("username"));
-            Assert.True((bool)(await Get("AccountApiAuthAgent/EditMccZh?AgentId=1&Username=agentC&Token=t"))["success"]);
+            var edited = await client.PostAsync("api/v1/AccountApiAuthAgent/EditMccZh", ApiFactory.Json(new { agentId = 1, username = "agentC", token = "t" }));
+            Assert.True((bool)JObject.Parse(await edited.Content.ReadAsStringAsync())["success"]);
             Assert.Equal(new[] { "t" }, (await Get("AccountApiAuthAgent/GetAccountApiAuthAgent?Username=agentC")).Values("token"));
         }
 

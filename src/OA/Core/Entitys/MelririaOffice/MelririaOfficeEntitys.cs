@@ -12,6 +12,7 @@ namespace OA.Core.Entitys.MelririaOffice
         [PrimaryKey, Identity]
         public int ID { get; set; }
         public string Name { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
         public string Password { get; set; }
         public int EmployeeID { get; set; }
         /// <summary>
