@@ -212,10 +212,10 @@ namespace OA.WebApi.Controllers.v1
         /// 导出Excel
         /// <param name="list">数据</param>
         /// <param name="antTables">ANT配置信息</param>
-        /// <param name="colunmFields">指定导出的列</param>
+        /// <param name="columnFields">指定导出的列</param>
         /// <param name="fileName">导出文件名称</param>
         /// </summary>
-        protected async Task Exprotxcel<TR>(IEnumerable<TR> list, IEnumerable<AntTableColumnAttribute> antTables = null,IEnumerable<string> colunmFields = null,string fileName = "") where TR : class
+        protected async Task ExportExcel<TR>(IEnumerable<TR> list, IEnumerable<AntTableColumnAttribute> antTables = null,IEnumerable<string> columnFields = null,string fileName = "") where TR : class
         {
             var _ant = antTables ?? AntColumns;
             var maxColumnSpan = 0;
@@ -236,7 +236,7 @@ namespace OA.WebApi.Controllers.v1
                     if (!dataIndexs.Contains(item.DataIndex))
                     {
                         //如果导出的列不为空且不存在则跳过
-                        if (colunmFields != null && !colunmFields.Contains(item.DataIndex)) {
+                        if (columnFields != null && !columnFields.Contains(item.DataIndex)) {
                             continue;
                         }
                         group[i].Add(new Cell(item.Value, 
@@ -263,7 +263,7 @@ namespace OA.WebApi.Controllers.v1
                     FontBoldWeight = 200,
                     IsWrap = false
                 })
-              .Body(list, cellDatas.Where(a => a.RowSpan == maxRowSpan && (colunmFields == null || colunmFields.Contains(a.DataIndex))).Select(m => m.DataIndex).ToArray())
+              .Body(list, cellDatas.Where(a => a.RowSpan == maxRowSpan && (columnFields == null || columnFields.Contains(a.DataIndex))).Select(m => m.DataIndex).ToArray())
               .BodyStyle(new CellStyle()
                 {
                     BorderColor = Color.Black,

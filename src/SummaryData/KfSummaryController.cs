@@ -72,7 +72,7 @@ namespace OA.WebApi.Controllers.v1.SummaryData
             var _result = await this.kfService.GetDateCountAsync(KfWhereInfo).ConfigureAwait(false);
             // The export uses the same query and the same column list as GetDateCount and
             // DateColunms, so the download always matches the on-screen daily table.
-            await Exprotxcel(_result, new KfDateListInfo().GetColumns(), fileName: "每天客服统计").ConfigureAwait(false);
+            await ExportExcel(_result, new KfDateListInfo().GetColumns(), fileName: "每天客服统计").ConfigureAwait(false);
         }
 
         /// <summary>
