@@ -49,10 +49,10 @@ namespace OA.WebApi.Controllers.v1.SummaryData
         [HttpGet(nameof(GetKeyword))]
         public async Task<IActionResult> GetKeyword([FromQuery]KeywordWhereInfo keywordWhereInfo)
         {
-            (var entities201, var totals201) = await keywordService.GetKeywordAsync(keywordWhereInfo).ConfigureAwait(false);
+            (var entities, var totals) = await keywordService.GetKeywordAsync(keywordWhereInfo).ConfigureAwait(false);
             // Each report pairs the caller's PageNo and PageSize with the total the service
             // counted, so the client can compute page counts.
-            return ResultList(entities201, new PaginationBase(keywordWhereInfo.PageNo, keywordWhereInfo.PageSize, totals201));
+            return ResultList(entities, new PaginationBase(keywordWhereInfo.PageNo, keywordWhereInfo.PageSize, totals));
         }
 
         /// <summary>
@@ -75,8 +75,8 @@ namespace OA.WebApi.Controllers.v1.SummaryData
         [HttpGet(nameof(GetQuery))]
         public async Task<IActionResult> GetQuery([FromQuery]KeywordWhereInfo keywordWhereInfo)
         {
-            (var entities201, var totals201) = await keywordService.GetQueryAsync(keywordWhereInfo).ConfigureAwait(false);
-            return ResultList(entities201, new PaginationBase(keywordWhereInfo.PageNo, keywordWhereInfo.PageSize, totals201));
+            (var entities, var totals) = await keywordService.GetQueryAsync(keywordWhereInfo).ConfigureAwait(false);
+            return ResultList(entities, new PaginationBase(keywordWhereInfo.PageNo, keywordWhereInfo.PageSize, totals));
         }
 
         /// <summary>
@@ -99,10 +99,10 @@ namespace OA.WebApi.Controllers.v1.SummaryData
         [HttpGet(nameof(GetKeywordSearch))]
         public async Task<IActionResult> GetKeywordSearch([FromQuery] string keyword)
         {
-            (var entities201, var totals201) =  await melririaSEMServiceBase.LoadPageEntitiesAsync(1, 20, a =>a.Keyword.Contains(keyword, StringComparison.Ordinal), a => a.Keyword, false).ConfigureAwait(false);
+            (var entities, var totals) =  await melririaSEMServiceBase.LoadPageEntitiesAsync(1, 20, a =>a.Keyword.Contains(keyword, StringComparison.Ordinal), a => a.Keyword, false).ConfigureAwait(false);
             // No paging block is sent, since the caller only ever gets this first page of at most
             // 20 matches.
-            return ResultList(entities201);
+            return ResultList(entities);
         }
 
         /// <summary>
@@ -112,8 +112,8 @@ namespace OA.WebApi.Controllers.v1.SummaryData
         [HttpGet(nameof(GetAccount))]
         public async Task<IActionResult> GetAccount([FromQuery]KeywordWhereInfo keywordWhereInfo)
         {
-            (var entities201, var totals201) = await keywordService.GetAccountAsync(keywordWhereInfo).ConfigureAwait(false);
-            return ResultList(entities201, new PaginationBase(keywordWhereInfo.PageNo, keywordWhereInfo.PageSize, totals201));
+            (var entities, var totals) = await keywordService.GetAccountAsync(keywordWhereInfo).ConfigureAwait(false);
+            return ResultList(entities, new PaginationBase(keywordWhereInfo.PageNo, keywordWhereInfo.PageSize, totals));
         }
 
         /// <summary>
@@ -136,8 +136,8 @@ namespace OA.WebApi.Controllers.v1.SummaryData
         [HttpGet(nameof(GetPlan))]
         public async Task<IActionResult> GetPlan([FromQuery]KeywordWhereInfo keywordWhereInfo)
         {
-            (var entities201, var totals201) = await keywordService.GetPlanAsync(keywordWhereInfo).ConfigureAwait(false);
-            return ResultList(entities201, new PaginationBase(keywordWhereInfo.PageNo, keywordWhereInfo.PageSize, totals201));
+            (var entities, var totals) = await keywordService.GetPlanAsync(keywordWhereInfo).ConfigureAwait(false);
+            return ResultList(entities, new PaginationBase(keywordWhereInfo.PageNo, keywordWhereInfo.PageSize, totals));
         }
 
         /// <summary>
@@ -160,8 +160,8 @@ namespace OA.WebApi.Controllers.v1.SummaryData
         [HttpGet(nameof(GetUnit))]
         public async Task<IActionResult> GetUnit([FromQuery]KeywordWhereInfo keywordWhereInfo)
         {
-            (var entities201, var totals201) = await keywordService.GetUnitAsync(keywordWhereInfo).ConfigureAwait(false);
-            return ResultList(entities201, new PaginationBase(keywordWhereInfo.PageNo, keywordWhereInfo.PageSize, totals201));
+            (var entities, var totals) = await keywordService.GetUnitAsync(keywordWhereInfo).ConfigureAwait(false);
+            return ResultList(entities, new PaginationBase(keywordWhereInfo.PageNo, keywordWhereInfo.PageSize, totals));
         }
 
         /// <summary>
@@ -184,10 +184,10 @@ namespace OA.WebApi.Controllers.v1.SummaryData
         [HttpGet(nameof(GetKeywordWater))]
         public async Task<IActionResult> GetKeywordWater([FromQuery]KeywordWhereInfo keywordWhereInfo)
         {
-            (var entities201, var totals201) = await keywordService.GetKeywordWaterAsync(keywordWhereInfo).ConfigureAwait(false);
+            (var entities, var totals) = await keywordService.GetKeywordWaterAsync(keywordWhereInfo).ConfigureAwait(false);
             // The keyword detail report pages the same way as the summary reports, using the
             // caller's PageNo and PageSize with the service total.
-            return ResultList(entities201, new PaginationBase(keywordWhereInfo.PageNo, keywordWhereInfo.PageSize, totals201));
+            return ResultList(entities, new PaginationBase(keywordWhereInfo.PageNo, keywordWhereInfo.PageSize, totals));
         }
 
         /// <summary>
@@ -210,8 +210,8 @@ namespace OA.WebApi.Controllers.v1.SummaryData
         [HttpGet(nameof(GetKeywordQueryWater))]
         public async Task<IActionResult> GetKeywordQueryWater([FromQuery]KeywordWhereInfo keywordWhereInfo)
         {
-            (var entities201, var totals201) = await keywordService.GetKeywordQueryWaterAsync(keywordWhereInfo).ConfigureAwait(false);
-            return ResultList(entities201, new PaginationBase(keywordWhereInfo.PageNo, keywordWhereInfo.PageSize, totals201));
+            (var entities, var totals) = await keywordService.GetKeywordQueryWaterAsync(keywordWhereInfo).ConfigureAwait(false);
+            return ResultList(entities, new PaginationBase(keywordWhereInfo.PageNo, keywordWhereInfo.PageSize, totals));
         }
 
         /// <summary>

@@ -34,10 +34,10 @@ namespace OA.WebApi.Controllers.v1.TXCall
         [HttpGet(nameof(GetDayCount))]
         public async Task<IActionResult> GetDayCount([FromQuery]ClueCurrencyWhereInfo clueWhereInfo)
         {
-            (var entities201, var totals201) = await clueInfoService.GetDayCountAsync(clueWhereInfo).ConfigureAwait(false);
+            (var entities, var totals) = await clueInfoService.GetDayCountAsync(clueWhereInfo).ConfigureAwait(false);
             // Paging uses the caller's PageNo and PageSize with the service's total, so the
             // figures describe the page the client asked for.
-            return ResultList(entities201, new PaginationBase(clueWhereInfo.PageNo, clueWhereInfo.PageSize, totals201));
+            return ResultList(entities, new PaginationBase(clueWhereInfo.PageNo, clueWhereInfo.PageSize, totals));
         }
     }
 }
