@@ -21,12 +21,12 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM
         [HttpGet("GetListByType")]
         public async Task<IActionResult> GetListByType([FromQuery] int mediaId, string name)
         {
-            Expression<System.Func<AccountInfo, bool>> _expTime = Expressionable.Create<AccountInfo>()
+            Expression<System.Func<AccountInfo, bool>> _where = Expressionable.Create<AccountInfo>()
                 .And(a => a.ApiStart == 1)
                 .AndIF(mediaId > 0, a => a.AccountType == mediaId)
                 .AndIF(!string.IsNullOrEmpty(name), a => SqlFunc.StartsWith(a.AccountName, name))
                 .ToExpression();
-            var _result = await melririaSEMServiceBase.LoadPageEntitiesAsync(1, 20, _expTime, a => a.AccountId, false)
+            var _result = await melririaSEMServiceBase.LoadPageEntitiesAsync(1, 20, _where, a => a.AccountId, false)
                 .ConfigureAwait(false);
 
             return ResultList(_result.Item1);

@@ -21,11 +21,11 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM
         [HttpGet("GetListByAccount")]
         public async Task<IActionResult> GetListByAccount([FromQuery] int accountId, string name)
         {
-            Expression<System.Func<PlanInfo, bool>> _expTime = Expressionable.Create<PlanInfo>()
+            Expression<System.Func<PlanInfo, bool>> _where = Expressionable.Create<PlanInfo>()
                 .AndIF(accountId > 0, a => a.AccountId == accountId)
                 .AndIF(!string.IsNullOrEmpty(name), a => SqlFunc.StartsWith(a.PlanName, name))
                 .ToExpression();
-            var _result = await melririaSEMServiceBase.GetListWheresAsync(_expTime)
+            var _result = await melririaSEMServiceBase.GetListWheresAsync(_where)
                 .ConfigureAwait(false);
 
             return ResultList(_result);

@@ -21,11 +21,11 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM
         [HttpGet("GetListByPlan")]
         public async Task<IActionResult> GetListByPlan([FromQuery] int planId, string name)
         {
-            Expression<System.Func<UnitInfo, bool>> _expTime = Expressionable.Create<UnitInfo>()
+            Expression<System.Func<UnitInfo, bool>> _where = Expressionable.Create<UnitInfo>()
                 .AndIF(planId > 0, a => a.PlanId == planId)
                 .AndIF(!string.IsNullOrEmpty(name), a => SqlFunc.StartsWith(a.UnitName, name))
                 .ToExpression();
-            var _result = await melririaSEMServiceBase.GetListWheresAsync(_expTime)
+            var _result = await melririaSEMServiceBase.GetListWheresAsync(_where)
                 .ConfigureAwait(false);
 
             return ResultList(_result);

@@ -22,7 +22,7 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         }
 
         [HttpGet("GetAccountApiAuthAgent")]
-        public async Task<IActionResult> GetPlanDayReport([FromQuery] AccountApiAuthAgentParameters parameters)
+        public async Task<IActionResult> GetAccountApiAuthAgent([FromQuery] AccountApiAuthAgentParameters parameters)
         {
             var _result = await accountApiAuthAgentService.GetAccountApiAuthAgent(parameters)
                 .ConfigureAwait(false);

@@ -96,8 +96,8 @@ namespace OA.WebApi.Controllers.v1.MelririaSEM35
         {
             // The account columns use a separate view type from the brand report, so each report's
             // columns change independently.
-            var _brand = new ViewOA5MFCAccountRebateAccountInfo().GetColumns();
-            return ResultList(_brand);
+            var _account = new ViewOA5MFCAccountRebateAccountInfo().GetColumns();
+            return ResultList(_account);
         }
 
     }

@@ -19,14 +19,14 @@ namespace OA.WebApi.Controllers.v1.TXClue
     /// </summary>
     public class ClueOutFeebackController : V1BaseController<ViewV6OA5MFCClueOutInfo, ClueWhereInfo>
     {
-        private readonly Core.Services.TXClue.ClueOutFeebackService clueInfoService;
+        private readonly Core.Services.TXClue.ClueOutFeebackService clueOutFeebackService;
 
         /// <summary>Initializes a new instance of the <see cref="ClueOutFeebackController" /> class.</summary>
-        /// <param name="clueInfoService">TXClue.ClueOutFeebackService</param>
-        public ClueOutFeebackController(Core.Services.TXClue.ClueOutFeebackService clueInfoService)
+        /// <param name="clueOutFeebackService">TXClue.ClueOutFeebackService</param>
+        public ClueOutFeebackController(Core.Services.TXClue.ClueOutFeebackService clueOutFeebackService)
         {
-            this.clueInfoService = clueInfoService;
-            BaseService = clueInfoService;
+            this.clueOutFeebackService = clueOutFeebackService;
+            BaseService = clueOutFeebackService;
         }
 
         /// <summary>Gets the hour count.</summary>
@@ -34,7 +34,7 @@ namespace OA.WebApi.Controllers.v1.TXClue
         [HttpGet("GetHourCount")]
         public async Task<IActionResult> GetHourCount([FromQuery]ClueWhereInfo clueWhereInfo)
         {
-            var _result = await this.clueInfoService.GetHourAsync(clueWhereInfo).ConfigureAwait(false);
+            var _result = await this.clueOutFeebackService.GetHourAsync(clueWhereInfo).ConfigureAwait(false);
             // The service returns no total here, so the pagination total is passed as zero while
             // page number and size echo the request.
             return this.ResultList(_result, new PaginationBase(clueWhereInfo.PageNo, clueWhereInfo.PageSize, 0));
@@ -56,7 +56,7 @@ namespace OA.WebApi.Controllers.v1.TXClue
         [HttpGet("GetDateCount")]
         public async Task<IActionResult> GetDateCount([FromQuery]ClueWhereInfo clueWhereInfo)
         {
-            var _result = await this.clueInfoService.GetDateAsync(clueWhereInfo).ConfigureAwait(false);
+            var _result = await this.clueOutFeebackService.GetDateAsync(clueWhereInfo).ConfigureAwait(false);
             // As with hourly counts, no total is available, so the total stays zero.
             return this.ResultList(_result, new PaginationBase(clueWhereInfo.PageNo, clueWhereInfo.PageSize, 0));
         }
@@ -73,7 +73,7 @@ namespace OA.WebApi.Controllers.v1.TXClue
         [HttpGet("GetNexCount")]
         public async Task<IActionResult> GetNexCount([FromQuery]ClueWhereInfo clueWhereInfo)
         {
-            var _result = await this.clueInfoService.GetNexAsync(clueWhereInfo).ConfigureAwait(false);
+            var _result = await this.clueOutFeebackService.GetNexAsync(clueWhereInfo).ConfigureAwait(false);
             return this.ResultList(_result, new PaginationBase(clueWhereInfo.PageNo, clueWhereInfo.PageSize, 0));
         }
         [TxRoute(ApiVersion.v1, "NexColunms")]
@@ -86,9 +86,9 @@ namespace OA.WebApi.Controllers.v1.TXClue
         /// <summary>Gets the meia count.</summary>
         /// <param name="clueWhereInfo">The clue where information.</param>
         [HttpGet("GetMediaCount")]
-        public async Task<IActionResult> GetMeiaCount([FromQuery]ClueWhereInfo clueWhereInfo)
+        public async Task<IActionResult> GetMediaCount([FromQuery]ClueWhereInfo clueWhereInfo)
         {
-            var _result = await this.clueInfoService.GetMediaAsync(clueWhereInfo).ConfigureAwait(false);
+            var _result = await this.clueOutFeebackService.GetMediaAsync(clueWhereInfo).ConfigureAwait(false);
             return this.ResultList(_result, new PaginationBase(clueWhereInfo.PageNo, clueWhereInfo.PageSize, 0));
         }
 
@@ -104,7 +104,7 @@ namespace OA.WebApi.Controllers.v1.TXClue
         [HttpGet("GetBrandCount")]
         public async Task<IActionResult> GetBrandCount([FromQuery]ClueWhereInfo clueWhereInfo)
         {
-            var _result = await this.clueInfoService.GetBrandAsync(clueWhereInfo).ConfigureAwait(false);
+            var _result = await this.clueOutFeebackService.GetBrandAsync(clueWhereInfo).ConfigureAwait(false);
             // Only the brand query returns a tuple, and its second item is used as the real
             // pagination total.
             return this.ResultList(_result.Item1, new PaginationBase(clueWhereInfo.PageNo, clueWhereInfo.PageSize, _result.Item2));

@@ -18,14 +18,14 @@ namespace OA.WebApi.Controllers.v1.TXClue
     /// </summary>
     public class ClueOutTxIDController : V1BaseController<ViewV6OA5MFCClueOutTxIDInfo, ClueCurrencyWhereInfo>
     {
-        private readonly Core.Services.TXClue.ClueOutTxIDService clueInfoService;
+        private readonly Core.Services.TXClue.ClueOutTxIDService clueOutTxIDService;
 
         /// <summary>Initializes a new instance of the <see cref="ClueOutTxIDController" /> class.</summary>
-        /// <param name="clueInfoService">TXClue.ClueOutTxIDService</param>
-        public ClueOutTxIDController(Core.Services.TXClue.ClueOutTxIDService clueInfoService)
+        /// <param name="clueOutTxIDService">TXClue.ClueOutTxIDService</param>
+        public ClueOutTxIDController(Core.Services.TXClue.ClueOutTxIDService clueOutTxIDService)
         {
-            this.clueInfoService = clueInfoService;
-            BaseService = clueInfoService;
+            this.clueOutTxIDService = clueOutTxIDService;
+            BaseService = clueOutTxIDService;
         }
 
         /// <summary>Gets the day count.</summary>
@@ -33,7 +33,7 @@ namespace OA.WebApi.Controllers.v1.TXClue
         [HttpGet("GetDayCount")]
         public async Task<IActionResult> GetDayCount([FromQuery]ClueCurrencyWhereInfo clueWhereInfo)
         {
-            var _result = await this.clueInfoService.GetDayCountAsync(clueWhereInfo).ConfigureAwait(false);
+            var _result = await this.clueOutTxIDService.GetDayCountAsync(clueWhereInfo).ConfigureAwait(false);
             // Item1 holds the page of rows and Item2 the total count used for pagination.
             return ResultList(_result.Item1, new PaginationBase(clueWhereInfo.PageNo, clueWhereInfo.PageSize, _result.Item2));
         }

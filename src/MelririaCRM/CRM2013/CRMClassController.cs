@@ -12,10 +12,10 @@ namespace OA.WebApi.Controllers.v1.MelririaCRM.CRM2013
     public class CRMClassController : V1BaseController<CRMClassInfo, CRMClassWhere>
     {
         /// <summary>Initializes a new instance of the <see cref="CRMClassController" /> class.</summary>
-        /// <param name="melririaNExServiceBase">The melriria n ex service base.</param>
-        public CRMClassController(MelririaCRM2013ServiceBase<CRMClassInfo> melririaNExServiceBase)
+        /// <param name="melririaCRM2013ServiceBase">The melriria CRM2013 service base.</param>
+        public CRMClassController(MelririaCRM2013ServiceBase<CRMClassInfo> melririaCRM2013ServiceBase)
         {
-            this.BaseService = melririaNExServiceBase;
+            this.BaseService = melririaCRM2013ServiceBase;
         }
         /// <summary>
         /// Lists the child classes under one parent id, using the service's boolean flag and a cap
