@@ -81,7 +81,7 @@ namespace OA.WebApi.Controllers.v1
         [HttpPut]
         public override async Task<IActionResult> Put(PlatformAccountInfo model)
         {
-            var _result = (await BaseService.UpdateAsync(model).ConfigureAwait(false));
+            var _result = await BaseService.UpdateAsync(model).ConfigureAwait(false);
             return Result(_result);
         }
     }

@@ -131,7 +131,7 @@ namespace OA.WebApi.Controllers.v1
         [HttpPut]
         public virtual async Task<IActionResult> Put(T model)
         {
-            var _result = (await BaseService.UpdateAsync(model).ConfigureAwait(false));
+            var _result = await BaseService.UpdateAsync(model).ConfigureAwait(false);
             return Result(_result);
         }
 

@@ -55,14 +55,13 @@ namespace OA.WebApi.Controllers.v1.SummaryData
         {
             ErrorAccountApplyInfo _info = new ErrorAccountApplyInfo() { AccountId = parameters.AccountId, ApplyTime = DateTime.Now, PredictRunTime = DateTime.Now.AddMinutes(20), RunStatus = 1, Remark= parameters.Remark, EmployeeId = JwtTokenModel.Id, EmployeeName = JwtTokenModel.Name,RunTime=DateTime.Now };
             var _resultNew = await _accountService.GetErrorAccountApply(parameters).ConfigureAwait(false);
-            int count = _resultNew.Item1.Count();
-            if (count > 0)
+            if (_resultNew.Item1.Count > 0)
             {
                 foreach (var item in _resultNew.Item1)
                 {
                     if (_resultNew.Item1[0].RunStatus == 1)
                     {
-                        return Result($"已存在正在处理的申请");
+                        return Result("已存在正在处理的申请");
                     }
                     else
                     {
@@ -87,14 +86,13 @@ namespace OA.WebApi.Controllers.v1.SummaryData
             
             var _authList = parameters.AccountIds.Split(new[] { ',', '，' }).Select(a => new ErrorAccountApplyInfo() { AccountId = Convert.ToInt64(a),Remark= parameters.Remark, ApplyTime = DateTime.Now, PredictRunTime = DateTime.Now.AddMinutes(20), RunStatus = 1, EmployeeId = JwtTokenModel.Id, EmployeeName = JwtTokenModel.Name, RunTime = DateTime.Now}).ToList();
             var _resultNew = await _accountService.GetErrorAccountApply(parameters).ConfigureAwait(false);
-            int count = _resultNew.Item1.Count();
-            if (count > 0)
+            if (_resultNew.Item1.Count > 0)
             {
                 foreach (var item in _resultNew.Item1)
                 {
                     if (_resultNew.Item1[0].RunStatus == 1)
                     {
-                        return Result($"已存在正在处理的申请");
+                        return Result("已存在正在处理的申请");
                     }
                     else
                     {

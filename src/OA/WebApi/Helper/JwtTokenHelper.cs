@@ -3,6 +3,7 @@ using System.IdentityModel.Tokens.Jwt;
 using System.Linq;
 using System.Security.Claims;
 using System.Text;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Filters;
 using Microsoft.IdentityModel.Tokens;
@@ -66,7 +67,7 @@ namespace OA.WebApi.Helper
             var struId = string.IsNullOrEmpty(role) ? null : JObject.Parse(role)["StruId"]?.ToString();
             if (struId == null || !StructIDs.Contains("," + struId + ",", StringComparison.Ordinal))
             {
-                context.Result = new StatusCodeResult(403);
+                context.Result = new StatusCodeResult(StatusCodes.Status403Forbidden);
             }
         }
     }
