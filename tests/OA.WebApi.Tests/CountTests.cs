@@ -8,7 +8,7 @@ using Xunit;
 namespace OA.WebApi.Tests
 {
     /// <summary>
-    /// Jobs 24 and 25: customer-service and lead counts, and the daily Excel download.
+    /// Customer-service and lead counts, and the daily Excel download.
     /// </summary>
     public class CountTests : IDisposable
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace OA.WebApi.Tests
 {
     /// <summary>
-    /// Jobs 1 to 13: sign-in, user, cache and look-ups.
+    /// Sign-in, user, cache and look-ups.
     /// </summary>
     public class FoundationTests : IDisposable
     {

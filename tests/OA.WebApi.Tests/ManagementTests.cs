@@ -10,7 +10,7 @@ using Xunit;
 namespace OA.WebApi.Tests
 {
     /// <summary>
-    /// Jobs 14 to 21: account and plan management.
+    /// Account and plan management.
     /// </summary>
     public class ManagementTests : IDisposable
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace OA.WebApi.Tests
 {
     /// <summary>
-    /// Jobs 22 and 23: day reports and keyword summary.
+    /// Day reports and keyword summary.
     /// </summary>
     public class ReportTests : IDisposable
     {
